@@ -188,7 +188,7 @@ namespace RalbeFen
                     weburl = Function.Decript(dr[0].ToString(), Encript_Decript_Val, "Get_link");
                     // API_ROOT is set only when the link table has a row. Otherwise it stays
                     // empty.
-                    API_ROOT = "https://updates.example/client-api/";
+                    API_ROOT = Function.Decript(dr[1].ToString(), Encript_Decript_Val, "Get_link");
                     dr.Close();
                     dr.Dispose();
                     conn_link.Close();
@@ -217,7 +217,7 @@ namespace RalbeFen
             {
                 using (var client = new System.Net.WebClient())
                 {
-                    using (client.OpenRead("https://www.google.com/"))
+                    using (client.OpenRead(System.Configuration.ConfigurationManager.AppSettings["Internet_Check_URL"]))
                     {
                         return true;
                     }
@@ -881,8 +881,12 @@ namespace RalbeFen
         private void Link_Web_URl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Link_Web_URl.LinkVisited = true;
-            // The URL is passed to the shell, which opens it with the default handler.
-            System.Diagnostics.Process.Start(weburl);
+            // The URL is passed to the shell, which opens it with the default handler. Mono's shell
+            // on Linux does not hand URLs on, so there it goes to xdg-open.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + weburl + "\"");
+            else
+                System.Diagnostics.Process.Start(weburl);
         }
     }
 }
