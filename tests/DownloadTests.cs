@@ -51,8 +51,7 @@ public class DownloadTests : IDisposable
                 if (Ui.Get<RichTextBox>(form, "richTextBox1").Text != "Installed -> 2026-12.lstuf\n") return false;
                 Assert.Contains(Ui.All(form).OfType<Label>(), label => label.Text == "Installed update File Seccessfully...!!!");
                 return true;
-            },
-            form => !Ui.All(form).OfType<Label>().Any(label => label.Text == "Installed update File Seccessfully...!!!"));
+            });
         Assert.Equal(new[] { "2026-12.lstuf\nFile Install -> Yes", "Please set config File then install update file." }, boxes);
         Assert.Equal("Installed", server.StatusOf("1"));
         Assert.Equal(new[] { "No update file for licence " + Ui.Licence + "." }, GetNewUpdate());

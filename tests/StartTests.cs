@@ -89,7 +89,6 @@ public class StartTests
 
     static void Click(LinkLabel link)
     {
-        typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        Ui.Call(link, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(link.Links[0]));
     }
 }
