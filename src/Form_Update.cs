@@ -39,6 +39,8 @@ namespace RalbeFen
         /// Written by the status request thread and read by the timer tick on the UI thread.
         /// </summary>
         Boolean iscomplate=false;
+        // Set when the status request has ended without success, which ends the wait as well.
+        Boolean isfailed=false;
 
         /////////////////////////////////////////////
         public Form_Update()
@@ -455,7 +457,8 @@ namespace RalbeFen
         #region UPDATE FILE STATUS 
         /// <summary>
         /// Shows the progress panel, then sends the status on a worker thread. timer_Status_UPD
-        /// polls iscomplate once a second and finishes the screen work when it turns true.
+        /// polls iscomplate and isfailed once a second and finishes the screen work when either
+        /// turns true.
         /// </summary>
         private bool UPD_File_Status(string p_status, string p_File_ID)
         {
@@ -463,6 +466,7 @@ namespace RalbeFen
             try
             {
                 iscomplate = false;
+                isfailed = false;
                 timer_Status_UPD.Start();
                 Panel_Progress.Visible = true;
                 label_percennt.Text = "";
@@ -541,6 +545,10 @@ namespace RalbeFen
             {
                 MessageBox.Show("Error->Ex : " + ex.Message);
             }
+            finally
+            {
+                isfailed = !iscomplate;
+            }
         }
 
         public void Prog_UPD_File_Status(int i)
@@ -563,7 +571,7 @@ namespace RalbeFen
                 
             }
 
-            if (iscomplate)
+            if (iscomplate || isfailed)
             {
                 timer_Status_UPD.Stop();
                 Panel_Progress.Visible = false;
@@ -572,6 +580,8 @@ namespace RalbeFen
                 T_Min = 0;
                 progressBar1.Value = 0;
                 label_percennt.Text = "Installation 0%";
+                // A failed request has shown its own message.
+                if (isfailed) return;
 
                 // Any status other than "Installed" is reported as a download.
                 if (File_Status == "Installed")
@@ -685,6 +695,7 @@ namespace RalbeFen
                         break;
                     }
                 }
+                dRFile.Close();
                 conn_data.Close();
             }
             catch(Exception ex)
@@ -742,7 +753,7 @@ namespace RalbeFen
                 if (Temp_Path == "")
                 {
                     // Used only until a file has been picked. After that, Temp_Path holds the last
-                    // chosen file's full path.
+                    // chosen file's folder.
                     openFileDialog1.InitialDirectory = @"D:\";
                 }
                 else
@@ -752,7 +763,7 @@ namespace RalbeFen
                 if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                     string File_Name = openFileDialog1.FileName.ToString();
-                    Temp_Path = File_Name;
+                    Temp_Path = System.IO.Path.GetDirectoryName(File_Name);
                     bool state = false;
                     Install_File = openFileDialog1.SafeFileNames[0];
                     string _prid = null;

@@ -57,6 +57,17 @@ public class DownloadTests : IDisposable
         Assert.Equal(new[] { "No update file for licence " + Ui.Licence + "." }, GetNewUpdate());
     }
 
+    [Fact]
+    public void AStatusReportThatFails_ShowsItsError_AndEndsTheWait()
+    {
+        Ui.Databases(Ui.Licence);
+        // The server is not started, so the status post is refused.
+        var boxes = Ui.Run(DialogResult.OK, null,
+            form => { Ui.Call(form, "UPD_File_Status", "Installed", "1"); return true; },
+            form => !Ui.Get<Panel>(form, "Panel_Progress").Visible && !Ui.Get<System.Windows.Forms.Timer>(form, "timer_Status_UPD").Enabled);
+        Assert.Single(boxes, box => box.StartsWith("Error->Ex : "));
+    }
+
     static System.Collections.Generic.List<string> GetNewUpdate()
     {
         return Ui.Run(DialogResult.OK, null,
