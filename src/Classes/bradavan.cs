@@ -29,12 +29,12 @@ namespace RalbeFen.Classes
         }
 
         /// <summary>
-        /// The result is run as plain CommandText, so each encrypted value goes in as a quoted literal
-        /// with its single quotes doubled.
+        /// The result is run as plain CommandText, so each encrypted value, letters 'a' to 'p' only,
+        /// goes in as a quoted literal.
         /// </summary>
         public string Insert_Query(string table, string[] fields, string[] values, string key)
         {
-            string[] literals = Array.ConvertAll(values, value => "'" + Function.Encript(value, key, "Insert_Query").Replace("'", "''") + "'");
+            string[] literals = Array.ConvertAll(values, value => "'" + Function.Encript(value, key, "Insert_Query") + "'");
             return "INSERT INTO " + Function.Encript(table, key, "Insert_Query") + " (" + Names(fields, key) + ") VALUES (" + string.Join(", ", literals) + ");";
         }
 
