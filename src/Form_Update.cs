@@ -470,8 +470,8 @@ namespace RalbeFen
                 timer_Status_UPD.Start();
                 Panel_Progress.Visible = true;
                 label_percennt.Text = "";
-                Thread Task_Install_insert_Salesdetails_thread = new Thread(() => Task_UPD_File_Status(p_status, p_File_ID));
-                Task_Install_insert_Salesdetails_thread.Start();
+                Thread Task_UPD_File_Status_thread = new Thread(() => Task_UPD_File_Status(p_status, p_File_ID));
+                Task_UPD_File_Status_thread.Start();
             }
             catch (Exception ex)
             {
