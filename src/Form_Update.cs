@@ -57,7 +57,6 @@ namespace RalbeFen
                 Get_Config();
                 Link_License_No.Text = licensekey;
                 Link_Web_URl.Text = weburl;
-                string MonthName = DateTime.Now.Month.ToString();
                 string YearName = DateTime.Now.Year.ToString();
                 label3.Text = "Do you want BraveRix " + YearName + " contains the following new fatures";
             }
@@ -320,11 +319,10 @@ namespace RalbeFen
         {
             iscomplate =false;
             data_len = DateArray.Length;
-            int val=100;
             // _dbdate.Split always yields at least one element, so data_len is at least 1. The
             // step is an integer division: 3 dates give 33 per step and the bar reaches 99, while
             // 7 dates give 14 and it reaches 98.
-            prg_val = val / data_len;
+            prg_val = progressBar1.Maximum / data_len;
             int i = 0;
             foreach(string dt in DateArray)
             {
@@ -341,7 +339,7 @@ namespace RalbeFen
             // created them, so the call is re-queued there.
             if (InvokeRequired)
             {
-                BeginInvoke(new Action<int>(Prog_Install_Update_File), new object[] { i }); ;
+                BeginInvoke(new Action<int>(Prog_Install_Update_File), new object[] { i });
                 return;
             }
             progressBar1.Increment(prg_val);
@@ -413,7 +411,7 @@ namespace RalbeFen
                             // the decrypted text, go to Install_Update_File, which decodes and
                             // decrypts them itself.
                             byte[] p_by_File = Convert.FromBase64String(file_source.ToString());
-                            string original_data = System.Text.Encoding.UTF8.GetString(p_by_File, 0, (int)p_by_File.Length);
+                            string original_data = System.Text.Encoding.UTF8.GetString(p_by_File, 0, p_by_File.Length);
                             original_data = Function.Decript(original_data, Encript_Decript_Val, "GetUpdateFiles");
 
                             var result_file_name = REMOTE_FILE_Name;
@@ -555,12 +553,12 @@ namespace RalbeFen
         {
             if (InvokeRequired)
             {
-                BeginInvoke(new Action<int>(Prog_UPD_File_Status), new object[] { i }); ;
+                BeginInvoke(new Action<int>(Prog_UPD_File_Status), new object[] { i });
                 return;
             }
             // The real progress is unknown here, so the bar climbs 10 per tick and wraps. At the 1
             // s interval it reaches 100 after 10 ticks and resets on the 11th.
-            if (progressBar1.Value < 100)
+            if (progressBar1.Value < progressBar1.Maximum)
             {
                 progressBar1.Increment(10);
                 label_percennt.Text = "";
@@ -883,9 +881,8 @@ namespace RalbeFen
                 // row was read. The catch keeps that from reaching the user.
                 Clipboard.SetText(licensekey);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string messages = ex.Message;
             }
         }
 
